@@ -2,19 +2,19 @@ namespace IcqSharp.Packets {
      /// <summary>
      /// These requests set only family 0x13 and a subtype, with no data of their own.
      /// </summary>
-     class CliSsiRequest : SnacPacket {
+     public class CliSsiRequest : SnacPacket {
         public CliSsiRequest() : base(0x13, 0x04) {
         }
     }
-    class CliSsiRightsRequest : SnacPacket {
+    public class CliSsiRightsRequest : SnacPacket {
         public CliSsiRightsRequest() : base(0x13, 0x02) {
         }
     }
-    class CliSsiUpdate : SnacPacket {
+    public class CliSsiUpdate : SnacPacket {
         public CliSsiUpdate() : base(0x13, 0x09) {
         }
     }   
-    class CliSsiActivate : SnacPacket {
+    public class CliSsiActivate : SnacPacket {
         public CliSsiActivate() : base(0x13, 0x07) {
         }
     }    
