@@ -5,6 +5,8 @@ public class Session(Stream input, Stream output) {
     public Base.ContactList ContactList = new();
     public byte[] Capabilities = [];
     ushort sequence;
+    static readonly (Type Type, SnacPacketTypeAttribute Mark)[] Handlers = [.. from type in Assembly.GetExecutingAssembly().GetTypes()
+        let mark = type.GetCustomAttribute<SnacPacketTypeAttribute>() where mark != null select (type, mark)];
 
     public void Send(FlapPacket packet) => output.Write(packet.ToBytes(sequence++));
 
@@ -15,8 +17,8 @@ public class Session(Stream input, Stream output) {
         var frame = new byte[header[4] << 8 | header[5]];
         input.ReadExactly(frame);
         var packet = new SnacPacket((ushort)(frame[0] << 8 | frame[1]), (ushort)(frame[2] << 8 | frame[3])) { Data = frame[10..] };
-        foreach (var type in Assembly.GetExecutingAssembly().GetTypes())
-            if (type.GetCustomAttribute<SnacPacketTypeAttribute>() is { } mark && mark.Family == packet.Family && mark.Subtype == packet.Subtype)
+        foreach (var (type, mark) in Handlers)
+            if (mark.Family == packet.Family && mark.Subtype == packet.Subtype)
                 foreach (var response in ((PacketHandler)Activator.CreateInstance(type, this, packet)).Response(packet))
                     Send(response);
         return true;
