@@ -39,8 +39,7 @@ namespace IcqSharp.Packets {
         /// </summary>
         public override System.Collections.Generic.List<FlapPacket> Response(FlapPacket packet) {
             var ret = new System.Collections.Generic.List<FlapPacket>();
-            CliIcbmSetParam setParam = new CliIcbmSetParam();
-            ret.Add(setParam);
+            ret.Add(new CliIcbmSetParam());
             return ret;
         }
     }
@@ -52,8 +51,7 @@ namespace IcqSharp.Packets {
         public override System.Collections.Generic.List<FlapPacket> Response(FlapPacket packet) {
             var ret = new System.Collections.Generic.List<FlapPacket>();
             // Unlike the ICBM follow-up, this packet is built with the session.
-            CliLocationSetInfo setInfo = new CliLocationSetInfo(Session);
-            ret.Add(setInfo);
+            ret.Add(new CliLocationSetInfo(Session));
             return ret;
         }
     }
